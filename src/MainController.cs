@@ -50,6 +50,7 @@ public class MainController : MonoBehaviour
         // only spins on its own.
         rubikCube.SetFingerRotateEnable(type != InterfaceType.Splash);
         splashButtonGroup.SetActive(type == InterfaceType.Splash);
+        gameButtonGroup.SetActive(type == InterfaceType.Game);
         practiceButtonGroup.SetActive(type == InterfaceType.Practice);
         rubikCube.rotatable = (type != InterfaceType.Splash);
         if (type == InterfaceType.Splash) {
@@ -155,8 +156,8 @@ public class MainController : MonoBehaviour
     }
 
     public void OnRubikCubeRotate(object sender, System.EventArgs args){
-        // Only challenges count moves; practice turns change nothing here.
-        if(interfaceType != InterfaceType.Game) return;
+        // Only challenges count moves; practice turns change nothing here but end an undo's flag.
+        if(interfaceType != InterfaceType.Game){ isUndoing = false; return; }
         if(isUndoing){
             stepLeft++;
             isUndoing = false;
@@ -167,6 +168,10 @@ public class MainController : MonoBehaviour
         // back above zero.
         rubikCube.rotatable = (stepLeft > 0);
         RefreshMarkBoard();
+        if(completeCondition.Complete()){
+            GameDataModel.AddCurrentLevel();
+            ShowInterface(InterfaceType.Game);
+        }
     }
 
     /// <summary>
@@ -184,6 +189,8 @@ public class MainController : MonoBehaviour
     }
 
     private void RefreshMarkBoard(){
+        levelText.text = GameDataModel.GetCurrentLevel().ToString();
+        stepLeftText.text = stepLeft.ToString();
     }
 
     private static int GetUpsetStepCount(int level){

@@ -12,6 +12,7 @@ public class YesNoFullScreenDialog : MonoBehaviour
 
     private Action yesAction;
     private Action noAction;
+    private Action finalAction;
 
     public void Show(string msg, string yes, string no, Action yesAction, Action noAction = null, Action finalAction = null)
     {
@@ -23,14 +24,23 @@ public class YesNoFullScreenDialog : MonoBehaviour
         this.no.text = no;
         this.yesAction = yesAction;
         this.noAction = noAction;
+        this.finalAction = finalAction;
 
         rectTransfrom.DOAnchorPosY(0, 0.35f);
     }
 
     void Hide()
     {
-        // Destroyed only after the 0.35s slide-out finishes.
-        rectTransfrom.DOAnchorPosY(rectTransfrom.rect.height, 0.35f).OnComplete(() => { Destroy(gameObject); });
+        // Destroyed only after the 0.35s slide-out finishes; the final action runs once, just before.
+        rectTransfrom.DOAnchorPosY(rectTransfrom.rect.height, 0.35f).OnComplete(() =>
+        {
+            if (finalAction != null)
+            {
+                finalAction();
+                finalAction = null;
+            }
+            Destroy(gameObject);
+        });
     }
 
     public void OnYesButtonClick()

@@ -16,7 +16,7 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
-    static readonly TextWriter console = Console.Out;
+    static readonly TextWriter console = Console.Out, error = Console.Error;
     protected readonly StringWriter Log = new StringWriter();
 
     protected GameTest()
@@ -48,7 +48,11 @@ public abstract class GameTest : IDisposable
         Host.Launch();
     }
 
-    public void Dispose() => Console.SetOut(console);
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Console.SetError(error);
+    }
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault();
     protected static RubikCube Cube => Find<RubikCube>();

@@ -34,7 +34,7 @@ namespace DG.Tweening
                 started = true;
                 Begin();
             }
-            int loop = duration <= 0 ? 0 : (int)(time / duration);
+            int loop = (int)(time / duration);
             float local = time - loop * duration;
             if (time >= FullDuration)
             {
@@ -45,7 +45,7 @@ namespace DG.Tweening
             {
                 local = duration - local;
             }
-            Apply(duration <= 0 ? 1 : local / duration);
+            Apply(local / duration);
         }
 
         internal abstract void Begin();
@@ -129,7 +129,7 @@ namespace DG.Tweening
     {
         void Update()
         {
-            foreach (Tween tween in DOTween.tweens.ToList().Where(t => DOTween.tweens.Contains(t)))
+            foreach (Tween tween in DOTween.tweens.ToList())
             {
                 if (!(tween.target is null) && tween.target == null)
                 {

@@ -132,7 +132,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue) =>
             Read().TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number ? v.GetInt32() : defaultValue;
         public static void SetInt(string key, int value) => Write(key, value);
-        public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) =>
             Read().TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
         public static void SetString(string key, string value) => Write(key, value);

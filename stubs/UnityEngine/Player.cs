@@ -78,7 +78,7 @@ namespace UnityEngine
             key = nextKey;
             nextKey = KeyCode.None;
 
-            foreach (Component component in Live().Where(c => !c.started).ToList())
+            foreach (Component component in Live().Where(c => !c.started))
             {
                 component.started = true;
                 Send(component, "Start");
@@ -91,7 +91,7 @@ namespace UnityEngine
             }
             Hover();
             Send("Update");
-            foreach (MonoBehaviour behaviour in Live().OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour behaviour in Live().OfType<MonoBehaviour>())
             {
                 foreach (var invoke in behaviour.invokes.Where(i => i.time <= Time.time).ToList())
                 {
@@ -145,7 +145,7 @@ namespace UnityEngine
                 building = false;
             }
             SceneName = scene;
-            foreach (Component component in Live().ToList())
+            foreach (Component component in Live())
             {
                 Awake(component);
             }
@@ -161,7 +161,8 @@ namespace UnityEngine
             }
         }
 
-        static IEnumerable<Component> Live() =>
+        /// <summary>A snapshot of the components on active objects, so messages may add or remove objects.</summary>
+        static List<Component> Live() =>
             objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).ToList();
 
         internal static void Awake(Component component)

@@ -28,9 +28,8 @@ public class RubikCubeItemInfo
 
     int RoundAngle(float angle)
     {
-        // Example: 89.7 becomes 90 and 359.9 becomes 360, not 0, so the same turn can be stored
-        // with two different values.
-        return Mathf.RoundToInt(angle / 90f) * 90;
+        // Example: 89.7 becomes 90 and 359.9 becomes 0, so a full turn is always stored as 0.
+        return Mathf.RoundToInt(angle / 90f) % 4 * 90;
     }
 
     public bool Equals(RubikCubeItemInfo info)

@@ -71,7 +71,7 @@ public class CubeTests : GameTest
     [Fact]
     public void ASavedCubeComesBackThroughJson()
     {
-        Cube.Rotate("R U F'");
+        Cube.Rotate("F R2 B L");
         string json = JsonUtility.ToJson(new RubikCubeInfo(Cube));
         Cube.ResetPosition();
         RubikCubeInfo saved = JsonUtility.FromJson<RubikCubeInfo>(json);

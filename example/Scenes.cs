@@ -132,7 +132,6 @@ public static class Scenes
                     var quad = new GameObject("Quad", typeof(MeshRenderer), typeof(BoxCollider));
                     quad.transform.parent = item.transform;
                     quad.transform.position = place + side * 0.5f;
-                    quad.transform.rotation = Quaternion.identity;
                     quad.GetComponent<BoxCollider>().size = new Vector3(1 - Mathf.Abs(side.x), 1 - Mathf.Abs(side.y), 1 - Mathf.Abs(side.z));
                     if (!colorMaterials.ContainsKey(color))
                     {

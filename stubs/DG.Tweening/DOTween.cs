@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly }
     public enum LoopType { Restart, Yoyo }
     public delegate void TweenCallback();
     public delegate T DOGetter<out T>();

@@ -75,8 +75,8 @@ namespace UnityEngine
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => N.Quaternion.Slerp(a, b, t);
 
         /// <summary>
-        /// Angles in [0, 360) that give this rotation back through Euler. Near x = ±90 the Y and Z
-        /// turns share one axis, so z is taken as 0.
+        /// Angles from 0 to 360 that give this rotation back through Euler; one just under 360 can
+        /// round to 360 as a float. Near x = ±90 the Y and Z turns share one axis, so z is taken as 0.
         /// </summary>
         public Vector3 eulerAngles
         {

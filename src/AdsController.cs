@@ -42,6 +42,8 @@ public class AdsController : MonoBehaviour
     {
         if (singleObject != null)
         {
+            // A copy from loading the scene again goes before its Start can request more ads.
+            Destroy(gameObject);
             return;
         }
 

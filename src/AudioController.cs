@@ -11,8 +11,8 @@ public class AudioController : MonoBehaviour
     public AudioSource RotateCube;
 
     /// <summary>
-    /// The first instance is kept and carried across scene loads. Later copies leave instance
-    /// unchanged.
+    /// The first instance is kept and carried across scene loads. Later copies are destroyed and
+    /// leave instance unchanged.
     /// </summary>
     void Awake()
     {
@@ -22,6 +22,10 @@ public class AudioController : MonoBehaviour
 
             instance = this;
             DontDestroyOnLoad(gameObject);
+        }
+        else
+        {
+            Destroy(gameObject);
         }
     }
 

@@ -61,6 +61,7 @@ public class RotateByFinger : MonoBehaviour {
             if(flag){
                 drag = fingerDrag;
                 isDragging = true;
+                isMoving = false;
                 lastMouse.Clear();
                 lastMouse.Push(GetMousePosition());
             }

@@ -103,16 +103,20 @@ public class RubikCube : MonoBehaviour
     /// R.U.F.L.D.B.r.u.f.l.d.b.x.y.z.M.E.S
     /// </summary>
     /// <param name="algorithms"></param>
-    public void Rotate(String algorithms, AxisName rFace = AxisName.X, AxisName uFace = AxisName.Y,
+    public bool Rotate(String algorithms, AxisName rFace = AxisName.X, AxisName uFace = AxisName.Y,
         AxisName fFace = AxisName.Z)
     {
         // Every parsed move is applied instantly with duration -1, and each one is still added to
-        // the undo history.
+        // the undo history. While a turn animates, none is applied and false is returned.
         var list = RotateActionInfo.ParseAlgorithms(algorithms, rFace, uFace, fFace);
         foreach (var v in list)
         {
-            Rotate(v.axis, v.floor, v.angle, -1f);
+            if (!Rotate(v.axis, v.floor, v.angle, -1f))
+            {
+                return false;
+            }
         }
+        return true;
     }
 
     /// <summary>

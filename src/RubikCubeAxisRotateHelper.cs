@@ -65,6 +65,7 @@ public class RubikCubeAxisRotateHelper
                 {
                     children[i].parent = rotateObject.parent;
                 }
+                children.Clear();
                 GameObject.Destroy(rotateObject.gameObject);
                 animFinished = true;
                 // The flag is reset before the completion event fires, so a handler may start the

@@ -9,7 +9,7 @@ public class SecurityIntValue
 
     public SecurityIntValue(int value)
     {
-        bias = UnityEngine.Random.Range(0, 1) * int.MaxValue;
+        bias = UnityEngine.Random.Range(0, 2) * int.MaxValue;
         this.value = value + bias;
     }
 

@@ -31,6 +31,8 @@ public class YesNoFullScreenDialog : MonoBehaviour
 
     void Hide()
     {
+        // Once one choice closes the dialog, neither choice runs during the slide-out.
+        yesAction = noAction = null;
         // Destroyed only after the 0.35s slide-out finishes; the final action runs once, just before.
         rectTransfrom.DOAnchorPosY(rectTransfrom.rect.height, 0.35f).OnComplete(() =>
         {

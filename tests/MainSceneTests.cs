@@ -50,6 +50,9 @@ public class MainSceneTests : GameTest
         Host.Click("Back");
         Host.Wait(0.1f);
         Assert.Equal(1, Count("Show Interstitial Ads"));
+        // The kept ad and sound managers stay the only ones, and no second banner is asked for.
+        Assert.Equal(1, Count("Request Banner Ads"));
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<AudioController>());
     }
 
     [Fact]
@@ -167,7 +170,7 @@ public class MainSceneTests : GameTest
         Host.Wait(2);
         Transform front = Cube.GetCenterItemByColor(RubikColor.Red).transform;
         float before = ScreenPoint(front.position).x;
-        Host.Drag(40, 240, 140, 240);
+        Vector3 turnedAtRest = DragTurn() * Vector3.forward;
         float released = ScreenPoint(front.position).x;
         Assert.True(released > before);
         Host.Wait(0.1f);
@@ -176,6 +179,21 @@ public class MainSceneTests : GameTest
         Quaternion stopped = Cube.transform.rotation;
         Host.Wait(1);
         Assert.Equal(stopped, Cube.transform.rotation);
+
+        // A challenge starts the cube spinning fast; the same drag on it turns it just as far.
+        Host.Click("Quit");
+        Host.Click("Challenge");
+        Assert.True(Vector3.Distance(turnedAtRest, DragTurn() * Vector3.forward) < 0.001f);
+    }
+
+    /// <summary>The turn that a drag beside the cube gives it, from the frame after the press to the release.</summary>
+    static Quaternion DragTurn()
+    {
+        Player.SetMouse(40, 240, true);
+        Host.Wait(Host.FrameTime);
+        Quaternion pressed = Cube.transform.rotation;
+        Host.Drag(50, 240, 140, 240);
+        return Cube.transform.rotation * Quaternion.Inverse(pressed);
     }
 
     [Fact]

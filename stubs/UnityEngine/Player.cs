@@ -111,6 +111,16 @@ namespace UnityEngine
 
         static void EndFrame()
         {
+            DestroyPending();
+            if (pendingScene != null)
+            {
+                Load(pendingScene);
+            }
+        }
+
+        /// <summary>Objects destroyed in a frame or in a scene's Awake go before any Start reaches them.</summary>
+        static void DestroyPending()
+        {
             foreach (Object obj in toDestroy.ToList())
             {
                 if (obj is GameObject go)
@@ -124,10 +134,6 @@ namespace UnityEngine
                 }
             }
             toDestroy.Clear();
-            if (pendingScene != null)
-            {
-                Load(pendingScene);
-            }
         }
 
         /// <summary>Every object not kept by DontDestroyOnLoad goes; the scene is built, then woken.</summary>
@@ -149,6 +155,7 @@ namespace UnityEngine
             {
                 Awake(component);
             }
+            DestroyPending();
         }
 
         static void Remove(GameObject go)
